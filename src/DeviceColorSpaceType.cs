@@ -1,0 +1,9 @@
+namespace TalvoDor.Pdf
+{
+    public enum DeviceColorSpaceType
+    {
+        Gray,
+        RGB,
+        CMYK,
+    }
+}

@@ -1,0 +1,8 @@
+namespace TalvoDor.Pdf
+{
+    public enum InsideRule
+    {
+        NonZeroWindingNumber,
+        EvenOdd,
+    }
+}
