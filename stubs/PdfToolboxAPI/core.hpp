@@ -79,6 +79,8 @@ struct Doc : Obj {
     std::vector<Page*> pages;
     PageList* pageList = nullptr;
     Metadata* metadata = nullptr;
+    ColorSpace* outputIntent = nullptr;
+    Obj* viewerSettings = nullptr;
     std::map<int, Obj*> singletons;    // lists and maps made once per document, by area-chosen key
     bool closes() const override { return true; }
     bool close() override;
