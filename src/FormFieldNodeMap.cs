@@ -106,9 +106,7 @@ namespace TalvoDor.Pdf
 
 		public bool Contains(KeyValuePair<string, FormFieldNode> item)
 		{
-			// Uses the indexer, so a missing key throws KeyNotFoundException instead of returning
-			// false.
-			return this[item.Key].Equals(item.Value);
+			return TryGetValue(item.Key, out FormFieldNode value) && value.Equals(item.Value);
 		}
 
 		public void CopyTo(KeyValuePair<string, FormFieldNode>[] array, int arrayIndex)
@@ -128,14 +126,12 @@ namespace TalvoDor.Pdf
 			int it = NativeGetBegin();
 
 			int next;
-			// A do-while reads the first entry before comparing with the end, so this loop assumes
-			// the map holds at least one entry.
-			do
+			while (it != NativeGetEnd())
 			{
 				array[index++] = new KeyValuePair<string, FormFieldNode>(NativeGetKey(it), NativeGetValue(it));
 				next = NativeGetNext(it);
 				it = next;
-			} while (next != NativeGetEnd());
+			}
 		}
 
 		public bool Remove(KeyValuePair<string, FormFieldNode> item)
@@ -288,13 +284,12 @@ namespace TalvoDor.Pdf
 				int it = NativeGetBegin();
 				List<string> keys = new List<string>();
 				int next;
-				// Same do-while shape as CopyTo: at least one entry is read before the end check.
-				do
+				while (it != NativeGetEnd())
 				{
 					keys.Add(NativeGetKey(it));
 					next = NativeGetNext(it);
 					it = next;
-				} while (next != NativeGetEnd());
+				}
 
 				return keys;
 			}
@@ -310,12 +305,12 @@ namespace TalvoDor.Pdf
 				int it = NativeGetBegin();
 				List<FormFieldNode> values = new List<FormFieldNode>();
 				int next;
-				do
+				while (it != NativeGetEnd())
 				{
 					values.Add(NativeGetValue(it));
 					next = NativeGetNext(it);
 					it = next;
-				} while (next != NativeGetEnd());
+				}
 
 				return values;
 			}
