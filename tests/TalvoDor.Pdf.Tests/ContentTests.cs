@@ -22,7 +22,7 @@ namespace TalvoDor.Pdf.Tests
             return new MemoryStream(jpeg.Concat(new byte[3 * components]).ToArray());
         }
 
-        static MemoryStream Icc(string colorSpace)
+        internal static MemoryStream Icc(string colorSpace)
         {
             var icc = new byte[128];
             System.Text.Encoding.ASCII.GetBytes(colorSpace).CopyTo(icc, 16);

@@ -33,6 +33,18 @@ namespace TalvoDor.Pdf.Tests
         }
 
         [Fact]
+        public void OutputIntentIsAnIccColorSpace()
+        {
+            using (var document = NewDocument())
+            {
+                Assert.Null(document.OutputIntent);
+                var icc = document.CreateICCColorSpace(ContentTests.Icc("RGB "));
+                document.OutputIntent = icc;
+                Assert.Equal(icc, document.OutputIntent);
+            }
+        }
+
+        [Fact]
         public void ViewerSettingsAreCopiedFromAnotherDocument()
         {
             using (var source = NewDocument())
@@ -82,6 +94,9 @@ namespace TalvoDor.Pdf.Tests
             {
                 var e = Assert.Throws<PdfToolboxException>(() => document.CreateMetadata(Data("plain text")));
                 Assert.Equal(ErrorCode.Corrupt, e.ErrorCode);
+
+                e = Assert.Throws<PdfToolboxException>(() => document.OutputIntent = document.CreateDeviceColorSpace(DeviceColorSpaceType.RGB));
+                Assert.Equal(ErrorCode.IllegalArgument, e.ErrorCode);
 
                 e = Assert.Throws<PdfToolboxException>(() => document.CreateFileReference(Data("x"), "", "text/plain", "", DateTimeOffset.Now));
                 Assert.Equal(ErrorCode.IllegalArgument, e.ErrorCode);
