@@ -113,10 +113,10 @@ static bool readImage(const std::string& s, int& width, int& height, int& bits, 
 
 // Copies of objects of another document; objects of this document are taken as they are.
 typedef std::map<Group*, Group*> Copies;  // groups already copied, so a group within itself ends
-static ColorSpace* into(Doc* d, ColorSpace* c) {
+ColorSpace* into(Doc* d, ColorSpace* c) {
     return !c || c->doc == d ? c : colorSpace(d, c->components, c->device, c->profile);
 }
-static Paint* into(Doc* d, Paint* p) {
+Paint* into(Doc* d, Paint* p) {
     if (!p || p->doc == d) return p;
     Paint* q = add(d, new Paint(*p));
     q->colorSpace = into(d, p->colorSpace);

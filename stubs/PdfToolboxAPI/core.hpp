@@ -81,6 +81,7 @@ struct Doc : Obj {
     Metadata* metadata = nullptr;
     ColorSpace* outputIntent = nullptr;
     Obj* viewerSettings = nullptr;
+    Obj* openDestination = nullptr;
     std::map<int, Obj*> singletons;    // lists and maps made once per document, by area-chosen key
     bool closes() const override { return true; }
     bool close() override;
@@ -133,6 +134,10 @@ template <class T> T* single(Doc* doc, int key) {
     if (!o) o = add(doc, new T());
     return static_cast<T*>(o);
 }
+
+// This document's copy of a colour space or paint of another document; its own are taken as they are.
+ColorSpace* into(Doc* doc, ColorSpace* colorSpace);
+Paint* into(Doc* doc, Paint* paint);
 
 ustr fromW(const char16_t* s);
 std::string utf8(const ustr& s);
