@@ -8,8 +8,6 @@ enum AnnotationType { MarkupAnnotation = 1, StickyNote, FileAttachment, TextStam
 enum DestinationType { NamedDestination = 1, DirectDestination, LocationZoom };
 enum { OutlineItemsKey = 61, TextStampTypes = 14 };
 
-struct StrokeParams { Handle paint; double lineWidth; };
-
 struct Destination : Obj {
     int type = LocationZoom;
     Page* page = nullptr;

@@ -430,8 +430,6 @@ API int PdfContentGeneratorPaintImageMask(Handle h, Handle mask, const Rect* tar
     return 1;
 }
 
-struct StrokeParams { Handle paint; double lineWidth; };
-
 API int PdfContentGeneratorPaintPath(Handle h, Handle path, Handle fill, const StrokeParams* stroke, int intersectClipping) {
     Guard g;
     Generator* gen = get<Generator>(h);

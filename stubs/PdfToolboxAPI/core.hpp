@@ -60,6 +60,7 @@ struct Paint : Obj {
     int blendMode = 0;
 };
 struct Path : Obj { std::vector<Pt> points; };
+struct StrokeParams { Handle paint; double lineWidth; };  // the wrapper's StrokeParamsNative
 struct FileReference : Obj {
     std::string data;
     ustr name, mediaType, description;
