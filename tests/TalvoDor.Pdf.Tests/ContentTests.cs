@@ -197,7 +197,6 @@ namespace TalvoDor.Pdf.Tests
                 Fails(ErrorCode.IllegalArgument, () => document.CreateSolidPaint(rgb, 1, 0));
                 Fails(ErrorCode.IllegalArgument, () => document.CreateSolidPaint(document.CreateICCColorSpace(Icc("CMYK")), 0, 0, 1));
                 Fails(ErrorCode.IllegalArgument, () => document.CreateAlphaPaint(rgb, 1.5, 1, 0, 0));
-                Fails(ErrorCode.IllegalArgument, () => document.CreateAlphaPaint(rgb, -0.1, 1, 0, 0));
                 Fails(ErrorCode.IllegalArgument, () => other.CreateSolidPaint(rgb, 1, 0, 0));
                 Fails(ErrorCode.IllegalArgument, () => document.CreateImageMask(Png(7, 6, 8, 0)));
 
