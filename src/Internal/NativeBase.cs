@@ -34,8 +34,7 @@ namespace TalvoDor.Pdf.Internal
 
             UIntPtr requiredSize = PdfGetLastErrorMessageW(null, UIntPtr.Zero);
             StringBuilder messageBuffer = new StringBuilder((int)requiredSize.ToUInt32());
-            if (requiredSize != UIntPtr.Zero)
-                PdfGetLastErrorMessageW(messageBuffer, requiredSize);
+            PdfGetLastErrorMessageW(messageBuffer, requiredSize);
             throw new PdfToolboxException(code, messageBuffer.ToString());
         }
     }

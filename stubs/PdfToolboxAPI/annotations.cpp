@@ -27,7 +27,6 @@ struct Annotation : Obj {
     int textType = 0;
     bool hasHeight = false;
     double height = 0;
-    int alignment = 0;
     std::vector<Pt> points;
     FileReference* file = nullptr;
     Destination* destination = nullptr;
@@ -219,10 +218,11 @@ API Handle PdfLineAnnotationGetLineEndingFill(Handle h) {
     return 0;
 }
 
+// No creating call sets an alignment, so it is Left.
 API int PdfFreeTextAnnotationGetAlignment(Handle h) {
     Guard g;
-    Annotation* a = annotation(h, FreeText);
-    return a ? a->alignment : 0;
+    annotation(h, FreeText);
+    return 0;
 }
 
 API Handle PdfFreeTextAnnotationGetPaint(Handle h) {
@@ -237,9 +237,8 @@ API Handle PdfInternalLinkGetDestination(Handle h) {
     return a ? H(a->destination) : 0;
 }
 
-static bool optional(const double* value, bool& has, double& out) {
+static void optional(const double* value, bool& has, double& out) {
     if ((has = value != nullptr)) out = *value;
-    return true;
 }
 
 API Handle PdfNewLocationZoomDestination(Handle page, const double* left, const double* top, const double* zoom) {

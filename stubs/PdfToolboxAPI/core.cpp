@@ -93,14 +93,10 @@ API int PdfClose(Handle h) {
     if (!o) return 0;
     if (!o->closes()) return 1;
     bool ok = o->close();
-    ErrorCode code = lastError;
-    ustr message = lastMessage;
     if (Doc* d = dynamic_cast<Doc*>(o)) {
         for (auto it = registry.begin(); it != registry.end();)
             it = it->second->doc == d && it->second.get() != d ? registry.erase(it) : std::next(it);
     }
     registry.erase(h);
-    lastError = code;
-    lastMessage = message;
     return ok;
 }

@@ -46,7 +46,6 @@ struct Obj {
 };
 
 struct Page : Obj { Sz size; };
-struct PageList : Obj {};
 struct Metadata : Obj { std::string xmp; };
 struct ColorSpace : Obj {
     int components = 0;
@@ -78,7 +77,6 @@ struct Doc : Obj {
     int recordedPermissions = 0;
     int permissions = 0;               // what the opening password grants
     std::vector<Page*> pages;
-    PageList* pageList = nullptr;
     Metadata* metadata = nullptr;
     ColorSpace* outputIntent = nullptr;
     Obj* viewerSettings = nullptr;

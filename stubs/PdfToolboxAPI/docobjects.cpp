@@ -5,9 +5,10 @@
 #include <cstring>
 
 struct ViewerSettings : Obj {};
+struct PageList : Obj {};
 struct FileReferenceList : Obj {};
 struct SignatureFieldList : Obj {};
-enum { EmbeddedFilesKey = 71, AssociatedFilesKey = 72, SignatureFieldsKey = 73 };
+enum { EmbeddedFilesKey = 71, AssociatedFilesKey = 72, SignatureFieldsKey = 73, PagesKey = 74 };
 
 struct DateNative { int year, month, day, hour, minute, second, tzSign, tzHour, tzMinute; };
 
@@ -127,9 +128,7 @@ API Handle PdfDocumentGetSignatureFields(Handle h) {
 API Handle PdfDocumentGetPages(Handle h) {
     Guard g;
     Doc* d = get<Doc>(h);
-    if (!d) return 0;
-    if (!d->pageList) d->pageList = add(d, new PageList());
-    return H(d->pageList);
+    return d ? H(single<PageList>(d, PagesKey)) : 0;
 }
 
 API Handle PdfDocumentCopyPage(Handle h, Handle page, int options) {
