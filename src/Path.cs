@@ -12,11 +12,6 @@ namespace TalvoDor.Pdf
         [DllImport("PdfToolboxAPI", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         private static extern IntPtr PdfNewPath();
 
-        internal Path(IntPtr handle)
-            : base(handle)
-        {
-        }
-
         public Path()
             : base(InitAndCreate())
         {

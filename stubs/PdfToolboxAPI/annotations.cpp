@@ -48,6 +48,10 @@ static bool rectangle(const Rect* r) {
     return r && r->left <= r->right && r->bottom <= r->top ? true : fail(IllegalArgument, "The rectangle is inverted.");
 }
 
+static bool point(const Pt* p) {
+    return p ? true : fail(IllegalArgument, "The point is missing.");
+}
+
 // Takes the stroke's paint and width; a stroke is needed where `required`.
 static bool stroke(Doc* d, const StrokeParams* s, Annotation* a, bool required) {
     if (!s) return required ? fail(IllegalArgument, "The annotation needs a stroke.") : true;
@@ -70,7 +74,7 @@ API int PdfAnnotationGetType(Handle h) {
 API Handle PdfDocumentCreateFileAttachmentAnnotation(Handle h, const Pt* location, Handle file, Handle paint) {
     Guard g;
     Doc* d = get<Doc>(h);
-    if (!d) return 0;
+    if (!d || !point(location)) return 0;
     if (!file) return fail(IllegalArgument, "The annotation needs its file."), 0;
     Annotation* a = newAnnotation(d, FileAttachment);
     a->start = *location;
@@ -90,7 +94,7 @@ API Handle PdfDocumentCreateFreeTextAnnotationW(Handle h, const Rect* rect, cons
 API Handle PdfDocumentCreateStickyNoteAnnotationW(Handle h, const Pt* location, const char16_t* content, Handle paint) {
     Guard g;
     Doc* d = get<Doc>(h);
-    if (!d) return 0;
+    if (!d || !point(location)) return 0;
     Annotation* a = newAnnotation(d, StickyNote);
     a->start = *location;
     a->text = fromW(content);
@@ -101,7 +105,7 @@ API Handle PdfDocumentCreateTextStampAnnotationRawW(Handle h, const Pt* location
                                                     const char16_t* text) {
     Guard g;
     Doc* d = get<Doc>(h);
-    if (!d) return 0;
+    if (!d || !point(location)) return 0;
     if (textType < 0 || textType >= TextStampTypes) return fail(IllegalArgument, "Unknown text stamp type."), 0;
     if (height && !(*height > 0)) return fail(IllegalArgument, "The height must be above zero."), 0;
     Annotation* a = newAnnotation(d, TextStamp);
@@ -132,7 +136,7 @@ API Handle PdfDocumentCreateSquareAnnotation(Handle h, const Rect* rect, const S
 API Handle PdfDocumentCreateLineAnnotation(Handle h, const Pt* start, const Pt* end, const StrokeParams* s) {
     Guard g;
     Doc* d = get<Doc>(h);
-    if (!d) return 0;
+    if (!d || !point(start) || !point(end)) return 0;
     Annotation* a = newAnnotation(d, Line);
     a->start = *start;
     a->end = *end;

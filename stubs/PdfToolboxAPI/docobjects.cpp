@@ -43,7 +43,10 @@ API Handle PdfDocumentGetMetadata(Handle h) {
 API int PdfDocumentSetMetadata(Handle h, Handle metadata) {
     Guard g;
     Doc* d = get<Doc>(h);
-    return d && arg(d, metadata, d->metadata, true);
+    Metadata* m;
+    if (!d || !arg(d, metadata, m, true)) return 0;
+    d->metadata = m;
+    return 1;
 }
 
 API Handle PdfDocumentCopyMetadata(Handle h, Handle metadata) {

@@ -8,6 +8,7 @@
 enum { Pdf10 = 1, Pdf17 = 8, Pdf20 = 9, PdfA1B = 10, PdfA1A = 11, PdfA3A = 17 };
 static const int AllPermissions = 4 | 8 | 16 | 32 | 256 | 512 | 1024 | 2048;
 static const char* RecordKey = "/TalvoDorEncryption";
+static const char* ConformanceKey = "/TalvoDorConformance";
 
 struct EncryptionParams {
     const char16_t* userPassword;
@@ -36,7 +37,7 @@ static std::string format(const char* f, double a, double b = 0) {
 }
 
 // A minimal PDF: catalog, page tree, one page object per page, the XMP as /Metadata, and the
-// encryption record as a private trailer entry.
+// encryption record and a PDF/A conformance's code as private trailer entries.
 bool Doc::close() {
     if (!created) return true;
     std::string pdf = "%PDF-" + version(conformance) + "\n%\xE2\xE3\xCF\xD3\n";
@@ -60,6 +61,7 @@ bool Doc::close() {
     pdf += "xref\n0 " + std::to_string(offsets.size() + 1) + "\n0000000000 65535 f \n";
     for (size_t offset : offsets) pdf += format("%010.0f 00000 n \n", (double)offset);
     pdf += "trailer\n<< /Size " + std::to_string(offsets.size() + 1) + " /Root 1 0 R";
+    if (conformance >= PdfA1B) pdf += " " + std::string(ConformanceKey) + " " + std::to_string(conformance);
     if (encrypted) {
         char record[128];
         snprintf(record, sizeof record, " %s << /U <%016llx> /O <%016llx> /P %d >>", RecordKey,
@@ -80,7 +82,12 @@ API Handle PdfDocumentOpenW(const StreamDescriptor* stream, const char16_t* pass
         return fail(Corrupt, "The stream is not a PDF document."), 0;
     Doc* d = new Doc();
     d->conformance = major == 2 ? Pdf20 : Pdf10 + minor;
-    size_t at = data.rfind(RecordKey);
+    size_t at = data.rfind(ConformanceKey);
+    int pdfa;
+    if (at != std::string::npos && sscanf(data.c_str() + at + strlen(ConformanceKey), " %d", &pdfa) == 1 &&
+        pdfa >= PdfA1B && pdfa <= PdfA3A)
+        d->conformance = pdfa;
+    at = data.rfind(RecordKey);
     if (at != std::string::npos) {
         unsigned long long u, o;
         if (sscanf(data.c_str() + at + strlen(RecordKey), " << /U <%llx> /O <%llx> /P %d", &u, &o,

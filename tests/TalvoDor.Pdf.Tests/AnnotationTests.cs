@@ -109,6 +109,7 @@ namespace TalvoDor.Pdf.Tests
                 Action[] calls =
                 {
                     () => document.CreateLineAnnotation(At(0, 0), At(1, 1), null),
+                    () => document.CreateStickyNoteAnnotation(null, "note", null),
                     () => document.CreateSquareAnnotation(inverted, null, Red(document)),
                     () => document.CreateFileAttachmentAnnotation(At(0, 0), null, null),
                     () => document.CreateNamedDestination("", new LocationZoomDestination(document.CreatePage(new Size { Width = 9, Height = 9 }), 0, 0, 1)),

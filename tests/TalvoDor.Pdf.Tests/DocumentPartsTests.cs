@@ -106,6 +106,7 @@ namespace TalvoDor.Pdf.Tests
                     var foreign = other.CreateMetadata(Data(Xmp));
                     e = Assert.Throws<PdfToolboxException>(() => document.Metadata = foreign);
                     Assert.Equal(ErrorCode.IllegalArgument, e.ErrorCode);
+                    Assert.Null(document.Metadata);
                 }
             }
         }

@@ -75,7 +75,10 @@ namespace TalvoDor.Pdf.Tests
             byte[] pdf = Write(Conformance.PdfA2B, null, 100, 100);
             Assert.Matches(@"PDF version:\s+1\.7", PdfInfo(pdf));
             using (var document = Document.Open(new MemoryStream(pdf), null))
+            {
                 Assert.Null(document.Permissions);
+                Assert.Equal(Conformance.PdfA2B, document.Conformance);
+            }
         }
 
         [Fact]
