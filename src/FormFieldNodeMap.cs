@@ -94,8 +94,7 @@ namespace TalvoDor.Pdf
 		
 		public void Add(KeyValuePair<string, FormFieldNode> item)
 		{
-			if (!NativeSet(item.Key, item.Value))
-				NativeBase.ThrowLastError();
+			Add(item.Key, item.Value);
 		}
 
 		public void Clear()
@@ -179,10 +178,10 @@ namespace TalvoDor.Pdf
 			if (key == null)
 				throw new ArgumentNullException("key");
 
-			// Duplicate keys are rejected here, whereas the indexer setter and Add of a pair
-			// overwrite through NativeSet.
+			// Duplicate keys are rejected here, whereas the indexer setter overwrites through
+			// NativeSet.
 			if (ContainsKey(key))
-				throw new ArgumentException(key, string.Format("The key {0} already exists.", key));
+				throw new ArgumentException(string.Format("The key {0} already exists.", key), "key");
 
 			if (!NativeSet(key, value))
 				NativeBase.ThrowLastError();

@@ -143,7 +143,7 @@ namespace TalvoDor.Pdf.Tests
                 form.Add(new KeyValuePair<string, FormFieldNode>("b", b));
                 form["c"] = c;
                 form["a"] = c;
-                form.Add(new KeyValuePair<string, FormFieldNode>("b", a));
+                form["b"] = a;
 
                 Assert.Equal(3, form.Count);
                 Assert.Equal(new[] { "a", "b", "c" }, form.Keys);
