@@ -63,8 +63,8 @@ namespace TalvoDor.Pdf
             {
                 // A fresh Rectangle is created on each read, so callers never share one instance.
                 var result = new Rectangle();
-                var r = PdfContentElementGetBoundingBox(base.Handle, result);
-                if (!r)
+                var success = PdfContentElementGetBoundingBox(base.Handle, result);
+                if (!success)
                 {
                     // If the error helper returns without throwing, the getter returns null
                     // instead of a half-filled rectangle.

@@ -50,9 +50,9 @@ namespace TalvoDor.Pdf
             {
                 // A fresh Size is allocated per call, so callers never share one instance.
                 var ret = new Size();
-                var error = PdfGroupGetSize(this.Handle, ret);                
+                var success = PdfGroupGetSize(this.Handle, ret);                
                 // Null is returned only if ThrowLastError returns without throwing.
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }
@@ -108,8 +108,8 @@ namespace TalvoDor.Pdf
             // passes zero to PdfClose.
             try
             {
-                var error = PdfClose(this.Handle);
-                if (!error) { Internal.NativeBase.ThrowLastError();};                
+                var success = PdfClose(this.Handle);
+                if (!success) { Internal.NativeBase.ThrowLastError();};                
             }
             finally
             {

@@ -85,8 +85,8 @@ namespace TalvoDor.Pdf
             // The handle is cleared in finally whether PdfClose succeeds or throws.
             try
             {
-                var error = PdfClose(this.Handle);
-                if (!error) { NativeBase.ThrowLastError(); };
+                var success = PdfClose(this.Handle);
+                if (!success) { NativeBase.ThrowLastError(); };
             }
             finally
             {

@@ -58,8 +58,8 @@ namespace TalvoDor.Pdf
             // through this path.
             try
             {
-                var error = PdfClose(this.Handle);
-                if (!error) { NativeBase.ThrowLastError(); };
+                var success = PdfClose(this.Handle);
+                if (!success) { NativeBase.ThrowLastError(); };
             }
             finally
             {

@@ -42,9 +42,9 @@ namespace TalvoDor.Pdf
             {
                 // A new Point is allocated for each read.
                 var ret = new Point();
-                var error = PdfLineAnnotationGetStart(this.Handle, ret);                
+                var success = PdfLineAnnotationGetStart(this.Handle, ret);                
                 // Null is returned only if ThrowLastError returns without throwing.
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }
@@ -54,8 +54,8 @@ namespace TalvoDor.Pdf
             get
             {
                 var ret = new Point();
-                var error = PdfLineAnnotationGetEnd(this.Handle, ret);
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                var success = PdfLineAnnotationGetEnd(this.Handle, ret);
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }

@@ -41,9 +41,9 @@ namespace TalvoDor.Pdf
                 // The value starts at 0 and is overwritten only by the native call; a false return
                 // goes through ThrowLastError.
                 var ret = 0d;
-                var error = PdfLocationZoomDestinationGetLeft(this.Handle, ref ret);                
+                var success = PdfLocationZoomDestinationGetLeft(this.Handle, ref ret);                
                 // Null is returned only when the call fails and ThrowLastError does not throw.
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }
@@ -53,8 +53,8 @@ namespace TalvoDor.Pdf
             get
             {
                 var ret = 0d;
-                var error = PdfLocationZoomDestinationGetTop(this.Handle, ref ret);
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                var success = PdfLocationZoomDestinationGetTop(this.Handle, ref ret);
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }
@@ -64,8 +64,8 @@ namespace TalvoDor.Pdf
             get
             {
                 var ret = 0d;
-                var error = PdfLocationZoomDestinationGetZoom(this.Handle, ref ret);
-                if (!error) { Internal.NativeBase.ThrowLastError(); return null; };
+                var success = PdfLocationZoomDestinationGetZoom(this.Handle, ref ret);
+                if (!success) { Internal.NativeBase.ThrowLastError(); return null; };
                 return ret;
             }
         }
