@@ -22,7 +22,7 @@ namespace TalvoDor.Pdf
         private static extern bool PdfLocationZoomDestinationGetZoom(IntPtr handle, ref Double retNullable);
 
         [DllImport("PdfToolboxAPI", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-        private static extern IntPtr PdfNewLocationZoomDestination(IntPtr page, Double[] left, Double[] right, Double[] zoom);
+        private static extern IntPtr PdfNewLocationZoomDestination(IntPtr page, Double[] left, Double[] top, Double[] zoom);
 
         internal LocationZoomDestination(IntPtr handle)
             : base(handle)
@@ -75,7 +75,7 @@ namespace TalvoDor.Pdf
         /// a zero handle. CheckReturnHandleErrorCode examines the returned handle before the base
         /// constructor takes it.
         /// </summary>
-        public LocationZoomDestination(Page page, Double? left, Double? right, Double? zoom) : base(CheckReturnHandleErrorCode(PdfNewLocationZoomDestination(page != null ? page.Handle : IntPtr.Zero, NullableToArray(left), NullableToArray(right), NullableToArray(zoom))))
+        public LocationZoomDestination(Page page, Double? left, Double? top, Double? zoom) : base(CheckReturnHandleErrorCode(PdfNewLocationZoomDestination(page != null ? page.Handle : IntPtr.Zero, NullableToArray(left), NullableToArray(top), NullableToArray(zoom))))
         {
         }
     }
