@@ -121,11 +121,11 @@ namespace TalvoDor.Pdf
                 
                 // The buffer capacity is the length reported by the first call, and that same size
                 // is passed to the second call.
-                System.Text.StringBuilder sb2 = new System.Text.StringBuilder((int) length.ToUInt32());
+                System.Text.StringBuilder editableItemNameBuffer = new System.Text.StringBuilder((int) length.ToUInt32());
                 // The result of the second call is not checked. The buffer holds whatever the
                 // native side wrote into it.
-                PdfComboBoxFieldGetEditableItemNameW(base.Handle, sb2, length);
-                return sb2.ToString();
+                PdfComboBoxFieldGetEditableItemNameW(base.Handle, editableItemNameBuffer, length);
+                return editableItemNameBuffer.ToString();
             }
             set
             {

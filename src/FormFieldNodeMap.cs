@@ -124,12 +124,10 @@ namespace TalvoDor.Pdf
 			int index = arrayIndex;
 			int it = NativeGetBegin();
 
-			int next;
 			while (it != NativeGetEnd())
 			{
 				array[index++] = new KeyValuePair<string, FormFieldNode>(NativeGetKey(it), NativeGetValue(it));
-				next = NativeGetNext(it);
-				it = next;
+				it = NativeGetNext(it);
 			}
 		}
 
@@ -282,12 +280,10 @@ namespace TalvoDor.Pdf
 			{
 				int it = NativeGetBegin();
 				List<string> keys = new List<string>();
-				int next;
 				while (it != NativeGetEnd())
 				{
 					keys.Add(NativeGetKey(it));
-					next = NativeGetNext(it);
-					it = next;
+					it = NativeGetNext(it);
 				}
 
 				return keys;
@@ -303,12 +299,10 @@ namespace TalvoDor.Pdf
 			{
 				int it = NativeGetBegin();
 				List<FormFieldNode> values = new List<FormFieldNode>();
-				int next;
 				while (it != NativeGetEnd())
 				{
 					values.Add(NativeGetValue(it));
-					next = NativeGetNext(it);
-					it = next;
+					it = NativeGetNext(it);
 				}
 
 				return values;
