@@ -385,7 +385,7 @@ namespace TalvoDor.Pdf {
         /// </summary>
         public FileReference CreateFileReference(System.IO.Stream data, String name, String mediaType, String description, DateTimeOffset modificationDate) {
             NativeStreamDescriptor native_data = new NativeStreamDescriptor(data);
-            Date date_modificationDate = DateStructMapper.FromManaged((DateTimeOffset?)modificationDate);
+            Date date_modificationDate = DateStructMapper.FromManaged(modificationDate);
             DateNative native_modificationDate = date_modificationDate != null ? date_modificationDate.Native : null;
             var res = PdfDocumentCreateFileReferenceW(this.Handle, ref native_data, new StringBuilder(name), new StringBuilder(mediaType), new StringBuilder(description), native_modificationDate);
             if(res == IntPtr.Zero) NativeBase.ThrowLastError();
@@ -455,8 +455,8 @@ namespace TalvoDor.Pdf {
             return res != IntPtr.Zero ? StickyNoteAnnotation.CreateDynamicObject(res) : null;
         }
         /// <summary>
-        /// The height is marshalled as an array because it is optional: NullableToArray presumably
-        /// turns a missing value into an absent array, and the engine then picks the height itself.
+        /// The height is marshalled as an array because it is optional: NullableToArray turns
+        /// a missing value into an absent array, and the engine then picks the height itself.
         /// </summary>
         public TextStampAnnotation CreateTextStampAnnotationRaw(Point location, Double? height, TextStampType textType, String text) {
             var res = PdfDocumentCreateTextStampAnnotationRawW(this.Handle, location, NullableToArray(height), textType, new StringBuilder(text));

@@ -17,11 +17,11 @@ namespace TalvoDor.Pdf {
       Init();
       this.Native = new EncryptionParamsNative();
       // Null and empty passwords both become null with size zero, so the pointer and its length
-      // always agree. Otherwise a separate copy is stored with its length in UTF-16 characters, so
+      // always agree. Otherwise the string is stored with its length in UTF-16 characters, so
       // "abc" gives size 3.
-      this.Native.UserPassword = string.IsNullOrEmpty(userPassword) ? null : new string(userPassword.ToCharArray());
+      this.Native.UserPassword = string.IsNullOrEmpty(userPassword) ? null : userPassword;
       this.Native.sizeOfUserPassword = string.IsNullOrEmpty(userPassword) ? IntPtr.Zero : (IntPtr)userPassword.Length;
-      this.Native.OwnerPassword = string.IsNullOrEmpty(ownerPassword) ? null : new string(ownerPassword.ToCharArray());
+      this.Native.OwnerPassword = string.IsNullOrEmpty(ownerPassword) ? null : ownerPassword;
       this.Native.sizeOfOwnerPassword = string.IsNullOrEmpty(ownerPassword) ? IntPtr.Zero : (IntPtr)ownerPassword.Length;
       this.Native.Permissions = permissions;
     }
@@ -29,25 +29,25 @@ namespace TalvoDor.Pdf {
       get {
         // Reads back "" whenever no password is held, never null.
         if (!string.IsNullOrEmpty(this.Native.UserPassword)) {
-          return this.Native.UserPassword.ToString();
+          return this.Native.UserPassword;
         }
         return "";
       }
       set {
         // Keeps value and size paired, as the constructor does.
-        this.Native.UserPassword = string.IsNullOrEmpty(value) ? null : new string(value.ToCharArray());
+        this.Native.UserPassword = string.IsNullOrEmpty(value) ? null : value;
         this.Native.sizeOfUserPassword = string.IsNullOrEmpty(value) ? IntPtr.Zero : (IntPtr)value.Length;
       }
     }
     public string OwnerPassword {
       get {
         if (!string.IsNullOrEmpty(this.Native.OwnerPassword)) {
-          return this.Native.OwnerPassword.ToString();
+          return this.Native.OwnerPassword;
         }
         return "";
       }
       set {
-        this.Native.OwnerPassword = string.IsNullOrEmpty(value) ? null : new string(value.ToCharArray());
+        this.Native.OwnerPassword = string.IsNullOrEmpty(value) ? null : value;
         this.Native.sizeOfOwnerPassword = string.IsNullOrEmpty(value) ? IntPtr.Zero : (IntPtr)value.Length;
       }
     }
